@@ -19,7 +19,7 @@ public class SQLDatabase : MonoBehaviour
 	}
 	private void openSqlConnection()
 	{
-		string connectionString = "SERVER=localhost;" + "DATABASE=test;" + "UID=root;" + "PASSWORD=<DB_PASSWORD>;";
+		string connectionString = "SERVER=localhost;" + "DATABASE=test;" + "UID=root;" + "PASSWORD=" + Environment.GetEnvironmentVariable("DB_PASSWORD") + ";";
 		
 		MySqlConnection dbConnection = new MySqlConnection(connectionString);
 		MySqlCommand dbCommand = dbConnection.CreateCommand();

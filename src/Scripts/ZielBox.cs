@@ -25,6 +25,27 @@ public class Ziel : MonoBehaviour {
 	public float StockRadius=0.135f;
 
 
+	void Awake()
+	{
+		if (myCamera == null)
+			myCamera = createCamera();
+	}
+
+	void Update()
+	{
+		stocks = GameObject.FindGameObjectsWithTag("Stock");
+		if (wurfStein)
+		{
+			steinPos = new Vector2(wurfStein.position.x, wurfStein.position.z);
+			distance = Vector2.Distance(zielPos, steinPos);
+			Punkte = distance <= Ring10Radius ? 10 : distance <= Ring8Radius ? 8 : distance <= Ring6Radius ? 6 : distance <= Ring4Radius ? 4 : distance <= Ring2Radius ? 2 : 0;
+		}
+		//Nahaufnahme, solange der Stein nahe am Ziel ist
+		myCamera.camera.enabled = wurfStein && distance <= showDistance;
+		myCamera.transform.position = new Vector3(zielPos.x, cameraHeight, zielPos.y);
+		myCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
+	}
+
 	private GameObject createCamera()
 	{
 		
