@@ -25,10 +25,13 @@ public class Ziel : MonoBehaviour {
 	public float StockRadius=0.135f;
 
 
-	void Awake()
+	void Start()
 	{
 		if (myCamera == null)
 			myCamera = createCamera();
+		//Nahaufnahme: über der Zielmitte, nach unten blickend
+		myCamera.transform.position = new Vector3(zielPos.x, cameraHeight, zielPos.y);
+		myCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
 	}
 
 	void Update()
@@ -42,8 +45,6 @@ public class Ziel : MonoBehaviour {
 		}
 		//Nahaufnahme, solange der Stein nahe am Ziel ist
 		myCamera.camera.enabled = wurfStein && distance <= showDistance;
-		myCamera.transform.position = new Vector3(zielPos.x, cameraHeight, zielPos.y);
-		myCamera.transform.rotation = Quaternion.Euler(90, 0, 0);
 	}
 
 	private GameObject createCamera()
