@@ -25,6 +25,15 @@ static class Game {
 	}
 	public static GUI.Item Drawn(string text) => GUI.screen.Find(i => i.text.StartsWith(text));
 	public static void ClickOn(string text) => Click(Drawn(text).rect.x + 1, Drawn(text).rect.y + 1);
+	// A stone of the example's lane, thrown at the given angle and force.
+	public static EisStock Stone(Vector3 position, float angle, float force) {
+		var stone = (GameObject)UnityEngine.Object.Instantiate(Scenes.Stock());
+		stone.transform.position = position;
+		var eisStock = stone.GetComponent<EisStock>();
+		eisStock.startangle = angle;
+		eisStock.throwforce = force;
+		return eisStock;
+	}
 	public static SceneController Lane() {
 		Boot("Menu");
 		ClickOn("Starten");

@@ -71,9 +71,9 @@ public class LaneTests {
 		var lane = Game.Lane();
 		var thrown = Game.Throw(lane, 640);
 		thrown.transform.position = new Vector3(0, 0, 20.2f);
-		var stones = new[] { 0.5f, 0.8f, 1.1f, 1.4f, 1.49f, 1.51f }.Select(x => Place(lane, x, 20)).ToList();
-		stones.Add(Place(lane, 0, 23.1f));
-		var moving = Place(lane, 0, 16.9f);
+		var stones = new[] { 0.5f, 0.8f, 1.1f, 1.4f, 1.49f, 1.51f }.Select(x => Place(x, 20)).ToList();
+		stones.Add(Place(0, 23.1f));
+		var moving = Place(0, 16.9f);
 		moving.GetComponent<EisStock>().stoped = false;
 		Game.Frames(1);
 		Assert.NotNull(Game.Drawn("Total Score: 30"));
@@ -81,11 +81,10 @@ public class LaneTests {
 		Assert.Equal(6, GameObject.scene.Count(g => g.name == "Wolke" && g.transform.parent == null));
 	}
 
-	static GameObject Place(SceneController lane, float x, float z) {
-		var stone = (GameObject)UnityEngine.Object.Instantiate(lane.EisStock, new Vector3(x, 0, z), Quaternion.Euler(0, 0, 0));
-		stone.GetComponent<EisStock>().throwforce = 0;
-		stone.GetComponent<EisStock>().stoped = true;
-		return stone;
+	static GameObject Place(float x, float z) {
+		var stone = Game.Stone(new Vector3(x, 0, z), 0, 0);
+		stone.stoped = true;
+		return stone.gameObject;
 	}
 
 	[Fact]

@@ -7,20 +7,11 @@ public class StoneTests {
 		Game.Boot("Eis");
 	}
 
-	static EisStock Stone(Vector3 position, float angle, float force) {
-		var stone = (GameObject)UnityEngine.Object.Instantiate(Scenes.Stock());
-		stone.transform.position = position;
-		var eisStock = stone.GetComponent<EisStock>();
-		eisStock.startangle = angle;
-		eisStock.throwforce = force;
-		return eisStock;
-	}
-
 	[Fact]
 	public void ThrownStoneSlidesAlongItsAngleSlowsAndStopsAfterItsTimer() {
 		Ice();
-		var stone = Stone(Vector3.zero, 30, 1350);
-		var still = Stone(new Vector3(5, 0, 0), 0, 0);
+		var stone = Game.Stone(Vector3.zero, 30, 1350);
+		var still = Game.Stone(new Vector3(5, 0, 0), 0, 0);
 		Game.Frames(10);
 		var speed = Vector3.Magnitude(stone.rigidbody.velocity);
 		Assert.Equal(0.577f, stone.transform.position.x / stone.transform.position.z, 2);
@@ -37,13 +28,13 @@ public class StoneTests {
 	[Fact]
 	public void FastStoneHittingAnotherReflectsBothAndPlaysItsImpact() {
 		Ice();
-		var slow = Stone(new Vector3(5, 0, 0), 0, 0);
-		Stone(new Vector3(5, 0, 0.25f), 0, 0);
+		var slow = Game.Stone(new Vector3(5, 0, 0), 0, 0);
+		Game.Stone(new Vector3(5, 0, 0.25f), 0, 0);
 		Game.Frames(2);
 		Assert.DoesNotContain("collide", Game.Log.ToString());
 		Assert.Equal(Vector3.zero, slow.rigidbody.velocity);
-		var thrown = Stone(Vector3.zero, 0, 1350);
-		var hit = Stone(new Vector3(0.1f, 0, 10), 0, 0);
+		var thrown = Game.Stone(Vector3.zero, 0, 1350);
+		var hit = Game.Stone(new Vector3(0.1f, 0, 10), 0, 0);
 		Game.Until(() => Vector3.Magnitude(hit.rigidbody.velocity) > 0, 500);
 		Assert.Contains("collide", Game.Log.ToString());
 		Assert.Contains("play pock", Game.Log.ToString());
