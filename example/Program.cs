@@ -80,13 +80,11 @@ public static class Program {
 		for (string line = "wait 1"; line != null; line = Console.ReadLine()) {
 			var word = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 			int frames = 1;
-			if (word.Length == 3 && word[0] == "click")
-				Input.click = new Vector2(float.Parse(word[1]), float.Parse(word[2]));
-			else if (word.Length == 2 && word[0] == "mouse")
-				Input.mouseX = float.Parse(word[1]);
-			else if (word.Length == 2 && word[0] == "wait")
-				frames = int.Parse(word[1]);
-			else {
+			if (word.Length == 3 && word[0] == "click" && float.TryParse(word[1], out float x) && float.TryParse(word[2], out float y))
+				Input.click = new Vector2(x, y);
+			else if (word.Length == 2 && word[0] == "mouse" && float.TryParse(word[1], out float dx))
+				Input.mouseX = dx;
+			else if (!(word.Length == 2 && word[0] == "wait" && int.TryParse(word[1], out frames))) {
 				Console.WriteLine("commands: click X Y | mouse DX | wait N");
 				continue;
 			}

@@ -11,6 +11,11 @@ public class MenuTests {
 		Game.ClickOn("Starten");
 		Assert.NotNull(GameObject.Find("SceneController"));
 		Assert.Null(GameObject.Find("Menu"));
+		// The example's host reads a mistyped number as an unknown command and goes on.
+		Console.SetIn(new StringReader("click 9x0 720\nclick 900 720\nwait 1"));
+		Program.Main();
+		Assert.Contains("commands: click X Y", Game.Log.ToString());
+		Assert.NotNull(GameObject.Find("SceneController"));
 	}
 
 	[Fact]
