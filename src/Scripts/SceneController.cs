@@ -73,12 +73,11 @@ public class SceneController : MonoBehaviour {
 						this.ziel.myCamera.camera.enabled = false;
 						float rotX = Input.GetAxis ("Mouse X") * sensivity;
 						ZielWinkel.eulerAngles += new Vector3 (0, rotX, 0);
-						Vector3 winkel = ZielWinkel.eulerAngles;
-						float winkelt = winkel.y;
-						if (winkelt > 180) {
-							winkelt -= 360;
+						float winkel = ZielWinkel.eulerAngles.y;
+						if (winkel > 180) {
+							winkel -= 360;
 						}
-						if (Mathf.Abs (winkelt) > 60)
+						if (Mathf.Abs (winkel) > 60)
 								ZielWinkel.eulerAngles = new Vector3 (0, 0, 0);
 					// Linksklick bestätigt auswahl
 					if (Input.GetMouseButtonDown (0)&&Time.time>1) {
@@ -116,8 +115,7 @@ public class SceneController : MonoBehaviour {
 						int dots = 0;
 						
 						Vector2 position = new Vector2 (o.transform.position.x, o.transform.position.z);
-						float distance = 0;
-						distance = Vector2.Distance (ziel.zielPos, position);
+						float distance = Vector2.Distance (ziel.zielPos, position);
 						if (distance <= ziel.Ring2Radius) {
 								dots = 2;
 						}
