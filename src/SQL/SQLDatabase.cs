@@ -30,13 +30,13 @@ public class SQLDatabase : MonoBehaviour
 		MySqlDataReader reader = dbCommand.ExecuteReader();
 		while (reader.Read())
 		{
-			string RNumber = "";
+			string row = "";
 			
 			for (int i = 0; i < reader.FieldCount; i++)
 			{
-				RNumber += reader.GetValue(i) + ", ";
+				row += reader.GetValue(i) + ", ";
 			}
-			this.text += RNumber;
+			this.text += row;
 		}
 		dbConnection.Close();
 		UnityEngine.Debug.Log("Connected to database.");
